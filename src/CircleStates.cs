@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum CircleStates
+{
+    PLAYER,
+    COIN,
+    COLLECTED,
+    GLUED
+}

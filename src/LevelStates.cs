@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum LevelStates
+{
+    LOCK,
+    ACTIVE,
+    SELECTED
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ObstaclesType
+{
+    MOVING,
+    STATIC
+}
