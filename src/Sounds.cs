@@ -1,0 +1,9 @@
+public enum Sounds
+{
+    EAT,
+    BOUNCE,
+    PUNCH,
+    GAME_OVER,
+    LEVEL_COMPLETE,
+    CLICK
+}
