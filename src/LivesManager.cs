@@ -94,10 +94,10 @@ public class LivesManager : MonoBehaviour
                 double timeToFull = (secondsToFullReach + secondsOfLastSavedTime) - secondsOfActualTime;
                 if (timeToFull < secondsToFullReach)
                 {
-                    int livesToAdd = (int)(timeToFull / interval);
+                    int livesToAdd = (int)((secondsToFullReach - timeToFull) / interval);
                     lives += livesToAdd;
                     secondsToFullReach = secondsToFullReach - (livesToAdd * interval);
-                    timeToGetLife = secondsToFullReach % interval;
+                    timeToGetLife = interval - (secondsToFullReach - timeToFull);
                     timePlusSecondsActualTime = secondsOfActualTime + Time.time;
                     timeToGetLife = timeToGetLife + timePlusSecondsActualTime;
                 }
