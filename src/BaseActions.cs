@@ -53,7 +53,7 @@ public class BaseActions : MonoBehaviour
     private void SetLastLevel()
     {
         int i = 0;
-        while (levelList[i].Passed)
+        while (i < levelList.Count - 1 && levelList[i].Passed)
         {
             i++;
             selectedLevel = i;
