@@ -104,7 +104,8 @@ public class BaseLevelController : MonoBehaviour
         timer.StopTimer();
 
         level.ActualTime = timer.time;
-        level.Stars = StarsFor(level.ActualTime, level.TimeFor3Stars);
+        // 3 stars at or under the time for three stars, 2 at or under twice that, else 1.
+        level.Stars = level.ActualTime <= level.TimeFor3Stars ? 3 : level.ActualTime <= 2 * level.TimeFor3Stars ? 2 : 1;
         if (!level.Passed || level.ActualTime < level.BestTime)
         {
             level.BestTime = level.ActualTime;
@@ -127,18 +128,6 @@ public class BaseLevelController : MonoBehaviour
         successTimeText.text = timer.TextTime();
         successStarsText.text = level.Stars.ToString();
         successPanel.SetActive(true);
-    }
-
-    /// <summary>
-    /// 3 stars at or under the time for three stars, 2 at or under twice that, else 1.
-    /// </summary>
-    public static int StarsFor(float time, float timeFor3Stars)
-    {
-        if (time <= timeFor3Stars)
-        {
-            return 3;
-        }
-        return time <= 2 * timeFor3Stars ? 2 : 1;
     }
 
     public void UnlockAchievement(string id)
