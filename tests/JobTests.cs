@@ -120,6 +120,7 @@ public class JobTests
         Assert.True(level1.Passed);
         Assert.Equal(3, level1.BestStars);
         Assert.Equal(LevelStates.ACTIVE, BaseActions.instance.GetLevel(2).State);
+        Assert.Equal(LevelStates.LOCK, BaseActions.instance.GetLevel(3).State);
         Assert.Equal("2", Play.Text("LblSelectedLevel"));
     }
 

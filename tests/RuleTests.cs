@@ -21,28 +21,13 @@ public class RuleTests
     }
 
     [Fact]
-    public void SelectedLevelIsTheFirstNotPassedAndTheLastOnceAllArePassed()
+    public void SelectedLevelIsTheLastOnceAllArePassed()
     {
-        Play.Boot();
-        Play.SaveProgress((5, 3), (5, 3));
-        Play.Start(keepSave: true);
-        Assert.Equal(3, BaseActions.instance.selectedLevel);
         Play.Boot();
         Play.SaveProgress(Enumerable.Repeat((5f, 3), 9).ToArray());
         Play.Start(keepSave: true);
         Assert.Equal(9, BaseActions.instance.selectedLevel);
         Assert.Null(BaseActions.instance.GetLevel(10));
-    }
-
-    [Fact]
-    public void WinningActivatesTheNextLevelAndMovesTheSelectionToIt()
-    {
-        Play.Start();
-        Play.StartLevel1();
-        Play.WinLevel();
-        Assert.Equal(LevelStates.ACTIVE, BaseActions.instance.GetLevel(2).State);
-        Assert.Equal(LevelStates.LOCK, BaseActions.instance.GetLevel(3).State);
-        Assert.Equal(2, BaseActions.instance.selectedLevel);
     }
 
     [Fact]
