@@ -56,8 +56,8 @@ public class JobTests
         Play.Start(keepSave: true);
         Play.Run("click Levels", "wait 1");
         Assert.Equal(360, Play.Find<ScenesController>().levelsMainGroup.transform.localPosition.y);
-        Assert.Equal("LevelStates/New/PlanszaMinSelected", Row(4).GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.Equal("LevelStates/New/PlanszaMin", Row(1).GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("LevelStates/New/PlanszaMinSelected", Sprite(4));
+        Assert.Equal("LevelStates/New/PlanszaMin", Sprite(1));
         Assert.True(Row(5).GetComponent<GameScene>().IsLocked());
         Assert.Equal("00:15:00", Row(2).transform.Find("LblTime").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(new[] { true, true, false }, Lit(2));
@@ -66,8 +66,8 @@ public class JobTests
         Play.Run("click Level5");
         Assert.Equal(4, Play.Find<ScenesController>().GetSelectedLevelId());
         Play.Run("click Level2");
-        Assert.Equal("LevelStates/New/PlanszaMinSelected", Row(2).GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.Equal("LevelStates/New/PlanszaMin", Row(4).GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal("LevelStates/New/PlanszaMinSelected", Sprite(2));
+        Assert.Equal("LevelStates/New/PlanszaMin", Sprite(4));
         Play.Run("key escape");
         Assert.Equal("2", Play.Text("LblSelectedLevel"));
         Play.Run("click Levels", "click Level3", "click Level3");
@@ -131,18 +131,18 @@ public class JobTests
         Play.StartLevel1();
         Engine.SetMouse(new Vector2(-2, 0), true);
         Host.Frames(20);
-        Assert.True(GameObject("GrowingBall").transform.localScale.x > 1.2f);
+        Assert.True(Play.Named("GrowingBall").transform.localScale.x > 1.2f);
         Engine.SetMouse(new Vector2(-2, 0), false);
         Host.Frames(20);
-        Assert.True(GameObject("GrowingBall").transform.localScale.x <= 1);
+        Assert.True(Play.Named("GrowingBall").transform.localScale.x <= 1);
         Play.Run("drag 0 0 0 4");
         Assert.Contains("sound: Sounds/bounce", Play.Output());
         Play.Run("drag 0 4 0 -4");
         Assert.Contains("sound: Sounds/punch", Play.Output());
-        Assert.Equal(CircleStates.GLUED, GameObject("Ball1").GetComponent<Circle>().state);
-        Vector3 glued = GameObject("Ball1").transform.position;
+        Assert.Equal(CircleStates.GLUED, Play.Named("Ball1").GetComponent<Circle>().state);
+        Vector3 glued = Play.Named("Ball1").transform.position;
         Play.Run(FormattableString.Invariant($"drag {glued.x} {glued.y} 3 -4"));
-        Assert.Equal(glued, GameObject("Ball1").transform.position);
+        Assert.Equal(glued, Play.Named("Ball1").transform.position);
         Assert.False(Play.IsOpen("FailurePanel"));
     }
 
@@ -259,11 +259,10 @@ public class JobTests
         Assert.Equal("", Play.Output());
     }
 
-    private static GameObject Row(int id) => GameObject("Level" + id);
+    private static GameObject Row(int id) => Play.Named("Level" + id);
+
+    private static string Sprite(int id) => Row(id).GetComponent<UnityEngine.UI.Image>().sprite.name;
 
     private static bool[] Lit(int id) => Array.ConvertAll(new[] { "Star1", "Star2", "Star3" },
         star => Row(id).transform.Find("Stars/" + star).GetComponent<UnityEngine.UI.Image>().color.r >= 1);
-
-    private static GameObject GameObject(string name) =>
-        Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.gameObject.name == name).gameObject;
 }

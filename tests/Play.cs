@@ -51,7 +51,11 @@ static class Play
 
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-    public static bool IsOpen(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.gameObject.name == name);
+    /// <summary>The active object of that name, or null.</summary>
+    public static GameObject Named(string name) =>
+        UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.gameObject.name == name)?.gameObject;
+
+    public static bool IsOpen(string name) => Named(name) != null;
 
     public static string Text(string name) => UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.gameObject.name == name).text;
 
