@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
@@ -7,12 +8,14 @@ using UnityEngine.SceneManagement;
 
 public class GameState : MonoBehaviour
 {
+    [Serializable]
     public class PlayerData
     {
         public Dictionary<string, LevelData> Levels { get; set; }
         public LevelData LastUnlockedLevel { get; set; }
     }
 
+    [Serializable]
     public class LevelData
     {
         public string SceneName { get; set; }
@@ -53,10 +56,10 @@ public class GameState : MonoBehaviour
             PublicPlayerData.Levels.Add(sceneName, data);
             Scene scene = SceneManager.GetSceneByName(sceneName);
 
-            Scene nextLevel = SceneManager.GetSceneByBuildIndex(scene.buildIndex + 1);
-            if (nextLevel.IsValid())
+            string nextLevelPath = SceneUtility.GetScenePathByBuildIndex(scene.buildIndex + 1);
+            if (nextLevelPath.Length > 0)
             {
-                string nextSceneName = nextLevel.name;
+                string nextSceneName = Path.GetFileNameWithoutExtension(nextLevelPath);
 
                 PublicPlayerData.LastUnlockedLevel = new LevelData
                 {
@@ -73,9 +76,14 @@ public class GameState : MonoBehaviour
         BinaryFormatter bf = new BinaryFormatter();
         FileStream file = File.Create(Application.persistentDataPath + GAME_FILE);
 
-        bf.Serialize(file, PublicPlayerData);
-
-        file.Close();
+        try
+        {
+            bf.Serialize(file, PublicPlayerData);
+        }
+        finally
+        {
+            file.Close();
+        }
     }
 
     private void Load()
@@ -84,18 +92,26 @@ public class GameState : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + GAME_FILE, FileMode.Open);
-            PlayerData data = (PlayerData)bf.Deserialize(file);
+            PlayerData data = null;
+            try
+            {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("Cannot read the saved game: " + e.Message);
+            }
 
             file.Close();
 
             PublicPlayerData = data;
         }
-        else
+        if (PublicPlayerData == null)
         {
-            Scene firstScene = SceneManager.GetSceneByBuildIndex(1);
+            string firstScenePath = SceneUtility.GetScenePathByBuildIndex(1);
             LevelData lastUnlockedLevel = new LevelData
             {
-                SceneName = firstScene.name
+                SceneName = Path.GetFileNameWithoutExtension(firstScenePath)
             };
 
             PublicPlayerData = new PlayerData
