@@ -186,7 +186,7 @@ public class LivesManager : MonoBehaviour
     {
         TimeSpan ts = new TimeSpan(DateTime.Now.Ticks);
         double timeNowSeconds = ts.TotalSeconds;
-		double secondsToFull = (timeToGetLife - timeNowSeconds) + (maxLives - lives) * interval;
+		double secondsToFull = (timeToGetLife > 0 ? timeToGetLife - timeNowSeconds : 0) + (maxLives - lives - 1) * interval;
 		DataManager.SaveLivesData(maxLives, lives, timeNowSeconds, secondsToFull);
     }
 
@@ -197,7 +197,10 @@ public class LivesManager : MonoBehaviour
 
     void OnDestroy()
     {
-        SaveLivesData();
+        if (instance == this)
+        {
+            SaveLivesData();
+        }
     }
 
     void OnApplicationPause(bool pause)

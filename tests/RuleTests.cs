@@ -75,6 +75,7 @@ public class RuleTests
         Assert.Equal(10, LivesManager.instance.Lives);
         Assert.False(Play.IsOpen("GetLives"));
         LivesManager.instance.LiveDecreased();
+        Assert.InRange(DataManager.gameLivesData.secondsToFullReach, 170, 190);
         Play.Start(keepSave: true);
         Assert.Equal(9, LivesManager.instance.Lives);
         Play.Run("wait 178");
