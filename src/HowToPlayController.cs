@@ -20,7 +20,7 @@ public class HowToPlayController : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             BackToMenu();
         }

@@ -110,8 +110,7 @@ public class ScenesController : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        // GetKey stays true while the key is held, so this can fire on several frames in a row.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             BackToMenu();
         }

@@ -151,7 +151,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => up;
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
-        public static bool GetKey(KeyCode code) => key == code;
+        public static bool GetKeyDown(KeyCode code) => key == code;
         public static bool GetKeyUp(string name) => key == Enum.Parse<KeyCode>(name, true);
 
         internal static void Feed(Vector2 position, bool pressed, Touch? touch, KeyCode? pressedKey)
