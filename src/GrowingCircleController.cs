@@ -50,7 +50,7 @@ public class GrowingCircleController : CircleController
         // 1.2, to at most about 1.224.
         if (transform.localScale.x < 1.2)
         {
-            transform.localScale = Vector3.Scale(transform.localScale, new Vector3(1.02f, 1.02f));
+            transform.localScale = Vector3.Scale(transform.localScale, new Vector3(1.02f, 1.02f, 1));
         }
     }
 
@@ -59,6 +59,6 @@ public class GrowingCircleController : CircleController
     /// </summary>
     private void DecBall()
     {
-        transform.localScale = Vector3.Scale(transform.localScale, new Vector3(0.95f, 0.95f));
+        transform.localScale = Vector3.Scale(transform.localScale, new Vector3(0.95f, 0.95f, 1));
     }
 }
