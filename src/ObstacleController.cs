@@ -79,7 +79,8 @@ public abstract class ObstacleController : MonoBehaviour
         {
             if (wall.bounds.extents.x > wall.bounds.extents.y) radius = wall.bounds.extents.x;
             else radius = wall.bounds.extents.y;
-            if (Vector2.Distance(contact.point, wall.bounds.center) < radius || coll.gameObject.GetComponent<ObstacleController>().type == ObstaclesType.STATIC)
+            ObstacleController obstacle = coll.gameObject.GetComponent<ObstacleController>();
+            if (Vector2.Distance(contact.point, wall.bounds.center) < radius || (obstacle != null && obstacle.type == ObstaclesType.STATIC))
             {
                 ChangeDirection();
             }
