@@ -35,7 +35,7 @@ public class AudioService : MonoBehaviour {
 		Button[] buttons = FindObjectsOfType(typeof(Button)) as Button[];
 		foreach (Button button in buttons)
 		{
-			button.GetComponent<Button>().onClick.AddListener(PlayButtonCLick);
+			button.onClick.AddListener(PlayButtonClick);
 		}
 	}
 
@@ -44,11 +44,11 @@ public class AudioService : MonoBehaviour {
 		Button[] buttons = gameObject.GetComponentsInChildren<Button>();
 		foreach (Button button in buttons)
 		{
-			button.GetComponent<Button>().onClick.AddListener(PlayButtonCLick);
+			button.onClick.AddListener(PlayButtonClick);
 		}
 	}
 
-	private void PlayButtonCLick() 
+	private void PlayButtonClick() 
 	{
 		AudioService.instance.PlaySound(Sounds.CLICK);
 	}
@@ -104,7 +104,7 @@ public class AudioService : MonoBehaviour {
 		}
 		else
 		{
-			audioSource.volume = (1);
+			audioSource.volume = 1;
 		}
 	}
 
