@@ -57,7 +57,7 @@ public class MainMenuController : MonoBehaviour
 		}
 		livesText.text = livesManager.LivesToString();
 		if(exitPanel.activeSelf) {
-            textLives = exitPanel.transform.Find("Panel/LblLivesLeft/LblLives").gameObject.transform.GetComponent<Text>();
+            textLives = exitPanel.transform.Find("Panel/LblLivesLeft/LblLives").GetComponent<Text>();
             textLives.text = livesManager.LivesToString();
         }
 	}
@@ -117,7 +117,7 @@ public class MainMenuController : MonoBehaviour
 	public void ShowInfoPanel() 
 	{
 		infoPanel.SetActive(true);
-		infoPanelText.GetComponent<Text>().text = "Cannot connect to google services";
+		infoPanelText.text = "Cannot connect to google services";
 	}
 
 	public void HideInfoPanel() 
