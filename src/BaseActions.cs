@@ -166,7 +166,7 @@ public class BaseActions : MonoBehaviour
         return null;
     }
 
-	public void UpdatLevelGlobal(Level scene)
+	public void UpdateLevelGlobal(Level scene)
 	{
 		if (levelList != null)
 		{

@@ -116,7 +116,7 @@ public class BaseLevelController : MonoBehaviour
         }
         level.Passed = true;
 
-        baseActions.UpdatLevelGlobal(level);
+        baseActions.UpdateLevelGlobal(level);
         if (level.Id < baseActions.LevelList.Count)
         {
             baseActions.ActivateNextLevel(level.Id);
