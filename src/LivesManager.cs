@@ -122,10 +122,10 @@ public class LivesManager : MonoBehaviour
     void Update()
 	{
         HandleLives();
-        ShowGetLeavesButton();
+        ShowGetLivesButton();
     }
 
-    private void ShowGetLeavesButton()
+    private void ShowGetLivesButton()
     {
         if(getLivesObject != null)
         {
