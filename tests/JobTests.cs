@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of DESIGN.md, played from the start through the example's scenes.</summary>
+/// <summary>One test for each thing the game does, played from the start through the example's scenes.</summary>
 public class JobTests
 {
     [Fact]
